@@ -166,7 +166,7 @@ public partial class MainWindow : Window
     {
         try
         {
-            RegistryKey? rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(path);
+            using RegistryKey? rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(path);
             if (rk == null) return "";
             return (string)rk.GetValue(key) ?? "";
         }
@@ -351,6 +351,6 @@ public partial class MainWindow : Window
     private void Hyperlink_RequestNavigate(object sender, RequestNavigateEventArgs e)
     {
         // This opens the link's URI through the shell, which uses the default browser.
-        System.Diagnostics.Process.Start(input_hl_ebookforum.NavigateUri.AbsoluteUri);
+        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(input_hl_ebookforum.NavigateUri.AbsoluteUri) { UseShellExecute = true });
     }
 }

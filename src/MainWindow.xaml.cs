@@ -25,20 +25,13 @@ public partial class MainWindow : Window
         try
         {
             // A missing Windows product name leaves the title ending in " @ ".
-            var friendlyName = FriendlyName(); 
-            input_w_mainWindow.Title += " @ " + friendlyName;
+            input_w_mainWindow.Title += " @ " + FriendlyName();
         }
         catch (Exception s)
         {
 
             Console.WriteLine(s);
         }
-  
-        var an = System.Reflection.Assembly.GetExecutingAssembly();
-
-        var ac = System.Reflection.Assembly.GetCallingAssembly();
-
-        var ae = System.Reflection.Assembly.GetEntryAssembly();
 
         // This looks for a loaded assembly that has an entry point and also a type named
         // "<assembly name>.App" that derives from Application. If none matches, mai is null and
@@ -205,8 +198,7 @@ public partial class MainWindow : Window
             {
                 ZlpIOHelper.CreateDirectory(destDirName);
             }
-            ZlpFileInfo[] zlpFileInfos = di.GetFiles();
-            foreach (ZlpFileInfo file in zlpFileInfos)
+            foreach (ZlpFileInfo file in di.GetFiles())
             {
                 string temppath = ZlpPathHelper.Combine(destDirName, file.Name);
                 file.CopyTo(temppath, overwriteExisting);

@@ -34,15 +34,15 @@ public partial class MainWindow : Window
         }
 
         // This looks for a loaded assembly that has an entry point and also a type named
-        // "<assembly name>.App" that derives from Application. If none matches, mai is null and
-        // the next line throws.
-        var mai = AppDomain.CurrentDomain.GetAssemblies()
+        // "<assembly name>.App" that derives from Application. If none matches, mainAssembly is
+        // null and the next line throws.
+        var mainAssembly = AppDomain.CurrentDomain.GetAssemblies()
     .Where(item => item.EntryPoint != null) // find the assembly containing the application entry point
     .Select(item => new { item, applicationType = item.GetType(item.GetName().Name + ".App", false) }) // extract relevant information
     .Where(a => a.applicationType != null && typeof(Application).IsAssignableFrom(a.applicationType)) // check if application
     .Select(a => a.item) // select assembly
     .FirstOrDefault(); // get first or default value
-        var path = mai.Location;
+        var path = mainAssembly.Location;
         ZlpFileInfo info = new ZlpFileInfo(path);
         // The default bundle and backup folders sit next to the application's executable.
         input_tb_pathToSantiago.Text = info.Directory + @"\santiago";
@@ -53,7 +53,7 @@ public partial class MainWindow : Window
         // null and CreateInstance throws from the constructor, because this part has no try block.
         var type = Type.GetTypeFromProgID("Word.Application");
         var word = Activator.CreateInstance(type);
-        string path2 = (string)type.InvokeMember(
+        string startupPath = (string)type.InvokeMember(
             "StartupPath",
             System.Reflection.BindingFlags.DeclaredOnly | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.GetProperty,
             null,
@@ -65,8 +65,8 @@ public partial class MainWindow : Window
             null,
             word,
             null);
-        input_tb_pathToWordStartup.Text = path2;
-        string questionVersion = "";
+        input_tb_pathToWordStartup.Text = startupPath;
+        string officeVersion = "";
         try
         {
             int maj = 0;
@@ -76,36 +76,36 @@ public partial class MainWindow : Window
             switch (maj)
             {
                 case 7:
-                    questionVersion = "Office 97";
+                    officeVersion = "Office 97";
                     break;
                 case 8:
-                    questionVersion = "Office 98";
+                    officeVersion = "Office 98";
                     break;
                 case 9:
-                    questionVersion = "Office 2000";
+                    officeVersion = "Office 2000";
                     break;
                 case 10:
-                    questionVersion = "Office XP";
+                    officeVersion = "Office XP";
                     break;
                 case 11:
-                    questionVersion = "Office 2003";
+                    officeVersion = "Office 2003";
                     break;
                 case 12:
-                    questionVersion = "Office 2007";
+                    officeVersion = "Office 2007";
                     break;
                 case 14:
-                    questionVersion = "Office 2010";
+                    officeVersion = "Office 2010";
                     break;
                 case 15:
-                    questionVersion = "Office 2013";
+                    officeVersion = "Office 2013";
                     break;
                 case 16:
-                    questionVersion = "Office 2016";
+                    officeVersion = "Office 2016";
                     break;
                 default:
                     break;
             }
-            input_w_mainWindow.Title += " + " + questionVersion;
+            input_w_mainWindow.Title += " + " + officeVersion;
 
         }
         catch (Exception s)
@@ -122,8 +122,8 @@ public partial class MainWindow : Window
             // process droping doesnt work always , sometimes it take a while!
             for (int c = 0; c < 50; c++)
             {
-                System.Diagnostics.Process[] processCollection1 = System.Diagnostics.Process.GetProcessesByName("winword");
-                if (processCollection1.Length == 0)
+                System.Diagnostics.Process[] wordProcesses = System.Diagnostics.Process.GetProcessesByName("winword");
+                if (wordProcesses.Length == 0)
                 {
                     break;
                 }
@@ -200,8 +200,8 @@ public partial class MainWindow : Window
             }
             foreach (ZlpFileInfo file in di.GetFiles())
             {
-                string temppath = ZlpPathHelper.Combine(destDirName, file.Name);
-                file.CopyTo(temppath, overwriteExisting);
+                string destFilePath = ZlpPathHelper.Combine(destDirName, file.Name);
+                file.CopyTo(destFilePath, overwriteExisting);
             }
 
         }
